@@ -185,6 +185,12 @@ public class Input1P : MonoBehaviour {
 	public void ResetTouches() {
 		p1Touch = -1;
 		p1TouchTimer = 0;
+		//a held button is let go, so stop climbing and stand the missile down
+		controls.p1Ascending = false;
+		if (!controls.p1MissileLaunched) {
+			p1ReadyToFire = false;
+			controls.CancelMissile(1);
+		}
 	}
 
 	void CalculateAttack(bool willAscend) {

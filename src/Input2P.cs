@@ -231,5 +231,16 @@ public class Input2P : MonoBehaviour {
 		p1TouchTimer = 0;
 		p2Touch = -1;
 		p2TouchTimer = 0;
+		//held buttons are let go, so stop climbing and stand the missiles down
+		controls.p1Ascending = false;
+		controls.p2Ascending = false;
+		if (!controls.p1MissileLaunched) {
+			p1ReadyToFire = false;
+			controls.CancelMissile(1);
+		}
+		if (!controls.p2MissileLaunched) {
+			p2ReadyToFire = false;
+			controls.CancelMissile(2);
+		}
 	}
 }

@@ -78,9 +78,15 @@ public class JobTests : GameTest {
 		Heard();
 		scene.Press("P1Button");
 		Assert.Equal("sound sound4\n", Heard());
-		scene.Wait(0.5f);
+		scene.Wait(0.6f);
 		scene.Release("P1Button");
 		Assert.Contains("sound sound5", Heard());
+		//it flies the way it points, tilted with the helicopter
+		Transform missile = scene.Find("P1Missile").transform;
+		Vector3 from = missile.position;
+		scene.Frame();
+		Vector3 step = missile.position - from;
+		Assert.Equal(missile.right * -1, step * (1 / System.MathF.Sqrt(step.sqrMagnitude)), new Near());
 		scene.Press("P1Button");
 		Vector3 p2 = PlaceOf("P2");
 		Until(() => {
@@ -159,6 +165,7 @@ public class JobTests : GameTest {
 	[Fact]
 	public void PauseStandsStillThenResumesRestartsOrLeaves () {
 		StartGame(2);
+		scene.Press("P1Button");
 		scene.Wait(0.3f);
 		Heard();
 		scene.Tap("PauseGameButton");
@@ -167,9 +174,11 @@ public class JobTests : GameTest {
 		Vector3 p1 = PlaceOf("P1");
 		scene.Wait(2);
 		Assert.Equal(p1, PlaceOf("P1"));
+		//the held button is let go: no climbing on after resuming
+		scene.Release("P1Button");
 		scene.Tap("Resume");
 		Assert.True(Shown("InGameHUD"));
-		scene.Wait(0.1f);
+		scene.Wait(1);
 		Assert.True(PlaceOf("P1").y < p1.y);
 		scene.Key(KeyCode.Escape);
 		Assert.StartsWith("shown: PauseMenu\n", scene.Show());

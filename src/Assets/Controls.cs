@@ -294,7 +294,7 @@ public class Controls : MonoBehaviour {
 				if(p1MissileSpeed > -15.0f){
 					p1MissileSpeed+=(-75.0f * Time.deltaTime);
 				}
-				p1Missile.Translate(p1Missile.right * p1MissileSpeed * Time.deltaTime);
+				p1Missile.Translate(Vector3.right * p1MissileSpeed * Time.deltaTime);
 				if(p1MissileTimer > 0.5f){
 					p1MissileTimer-=Time.deltaTime;
 				}
@@ -315,7 +315,7 @@ public class Controls : MonoBehaviour {
 			}
 			//if P2 fired a missile
 			if(p2MissileLaunched){
-				p2Missile.Translate(p2Missile.right * 15.0f * Time.deltaTime);
+				p2Missile.Translate(Vector3.right * 15.0f * Time.deltaTime);
 				if(p2MissileTimer > 0.0f){
 					p2MissileTimer-=Time.deltaTime;
 				}
