@@ -9,9 +9,9 @@ public class MainMenu : MonoBehaviour {
 	private GameObject p2Lock;
 	private Transform p1Selector;
 	private Transform p2Selector;
-	private Transform p2;
-	private Transform p1;
-	private Transform p0;
+	private Transform twoPlayerBG;
+	private Transform onePlayerBG;
+	private Transform zeroPlayerBG;
 	private Transform pBGSel;
 	private Transform play;
 	private Transform exit;
@@ -30,9 +30,9 @@ public class MainMenu : MonoBehaviour {
 		p2Lock				= GameObject.Find("P2Lock");
 		p1Selector			= GameObject.Find("P1Selector").transform;
 		p2Selector 			= GameObject.Find("P2Selector").transform;
-		p2 					= GameObject.Find("2PBG").transform;
-		p1 					= GameObject.Find("1PBG").transform;
-		p0 					= GameObject.Find("0PBG").transform;
+		twoPlayerBG 		= GameObject.Find("2PBG").transform;
+		onePlayerBG 		= GameObject.Find("1PBG").transform;
+		zeroPlayerBG 		= GameObject.Find("0PBG").transform;
 		pBGSel 				= GameObject.Find("PBGSel").transform;
 		play 				= GameObject.Find("Play").transform;
 		exit 				= GameObject.Find("Exit").transform;
@@ -73,19 +73,19 @@ public class MainMenu : MonoBehaviour {
 
 					soundMaster.PlaySoundEffect(0);
 				
-				}else if(hit.transform == p2){
+				}else if(hit.transform == twoPlayerBG){
 					
 					ChangePlayerCount(2);
 
 					soundMaster.PlaySoundEffect(0);
 				
-				}else if(hit.transform == p1){
+				}else if(hit.transform == onePlayerBG){
 		
 					ChangePlayerCount(1);
 
 					soundMaster.PlaySoundEffect(0);
 				
-				}else if(hit.transform == p0){
+				}else if(hit.transform == zeroPlayerBG){
 				
 					ChangePlayerCount(0);
 
@@ -143,13 +143,13 @@ public class MainMenu : MonoBehaviour {
 
 		if(pCount == 2){
 			
-			pBGSel.position = p2.position;
+			pBGSel.position = twoPlayerBG.position;
 		}else if(pCount == 1){
 			
-			pBGSel.position = p1.position;
+			pBGSel.position = onePlayerBG.position;
 		}else{
 			
-			pBGSel.position = p0.position;
+			pBGSel.position = zeroPlayerBG.position;
 		}
 	}
 }
