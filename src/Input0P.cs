@@ -159,8 +159,8 @@ public class Input0P : MonoBehaviour {
 		//END OF TOUCH INPUTS
 	}
 	
-	void CalculateAttack(int playa, bool willAscend) {
-		if (playa == 1) {
+	void CalculateAttack(int player, bool willAscend) {
+		if (player == 1) {
 			dist = Mathf.Abs(1.05f - controls.p1Pos.y);
 			if (!willAscend) {
 				if (controls.p1Pos.y > 1.05f) {

@@ -872,8 +872,8 @@ public class Controls : MonoBehaviour {
 		
 	}
 	
-	void PlayerWinnerPos(int playa){
-		if(playa == 1){
+	void PlayerWinnerPos(int player){
+		if(player == 1){
 			p1Dead = true;
 			p1Ascending = false;
 			p1Pos = objPool;

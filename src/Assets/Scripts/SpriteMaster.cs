@@ -89,10 +89,10 @@ public class SpriteMaster : MonoBehaviour {
 		winnerText.sprite = winnerTextSprite[wText];
 	}
 
-	public void PrepareWrecks(int playa){
+	public void PrepareWrecks(int player){
 		int pWreck;
 
-		if(playa == 1){
+		if(player == 1){
 
 			pWreck = p1Heli + p1Heli;
 
